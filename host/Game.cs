@@ -128,6 +128,11 @@ namespace Host
                 if (image.fillAmount != 1f) line.Append(" fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 if (image.color != Color.white) line.Append(" " + ColourName(image.color));
             }
+            if (item.GetComponent<BoxCollider2D>() != null && item.gameObject.tag == "Untagged")
+            {
+                GameObject slot = GameObject.FindGameObjectsWithTag("EmptyDiceContainer").FirstOrDefault(s => s.transform.position == position);
+                if (slot != null) line.Append(" in " + slot.name);
+            }
             if (text != null && text.text != string.Empty) line.Append(" \"" + text.text.Replace("\n", "\\n") + "\"");
             if (group != null && group.alpha < 1f) line.Append(" alpha " + group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
             if (item.GetComponent<Button>() is Button button && !button.interactable) line.Append(" (not interactable)");

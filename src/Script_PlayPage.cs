@@ -276,7 +276,7 @@ public class Script_PlayPage : MonoBehaviour
         {
             difficulty = 7;
 
-            text_Character.text = "STAGE : " + "GENIUS";
+            text_Character.text = "STAGE : " + "SI GENIUS";
         }
 
         // Each die is folded into targetNumber in order by one operation using that die's value,
@@ -1066,7 +1066,9 @@ public class Script_PlayPage : MonoBehaviour
                 audioSource.PlayOneShot(timerSound);
             }
 
-            InvokeRepeating("timerFunction", 0f, 1f);
+            // The first tick comes a second later: an immediate checkTime would repaint the bar in
+            // its band colour and cut the red flash of WrongAnimation short.
+            InvokeRepeating("timerFunction", 1f, 1f);
         }
     }
 
