@@ -44,7 +44,7 @@ namespace Host
         static void Tap(string name)
         {
             Button button = GameObject.Find(name)?.GetComponent<Button>();
-            if (button == null) throw new ArgumentException("no button " + name + " on the screen");
+            if (button == null || !OnScreen(button.transform)) throw new ArgumentException("no button " + name + " on the screen");
             Frames(() =>
             {
                 if (!button.interactable || !button.isActiveAndEnabled) return;
@@ -115,9 +115,8 @@ namespace Host
 
         static void Show(Transform item, StringBuilder screen)
         {
+            if (!Shown(item)) return;
             Vector3 position = item.position;
-            if (!item.gameObject.activeSelf || item.localScale.x == 0f || item.localScale.y == 0f) return;
-            if (Math.Abs(position.x) > 400f || Math.Abs(position.y) > 700f) return;
             Image image = item.GetComponent<Image>();
             Text text = item.GetComponent<Text>();
             CanvasGroup group = item.GetComponent<CanvasGroup>();
@@ -139,6 +138,13 @@ namespace Host
             if (line.Length > 0) screen.Append(item.gameObject.name + line + "\n");
             foreach (Transform child in item) Show(child, screen);
         }
+
+        /// <summary>Active, not shrunk to nothing and not slid off the screen.</summary>
+        static bool Shown(Transform item) =>
+            item.gameObject.activeSelf && item.localScale.x != 0f && item.localScale.y != 0f
+            && Math.Abs(item.position.x) <= 400f && Math.Abs(item.position.y) <= 700f;
+
+        static bool OnScreen(Transform item) => Shown(item) && (item.parent == null || OnScreen(item.parent));
 
         static readonly (string name, float r, float g, float b)[] Colours =
         {
