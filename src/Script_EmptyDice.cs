@@ -107,12 +107,14 @@ public class Script_EmptyDice : MonoBehaviour
     }
 
     /// <summary>
-    /// The value 0 marks the slot as empty in the play page state.
+    /// The value 0 marks the slot as empty in the play page state; the lines are worked out again so
+    /// none shows a result without its dice.
     /// </summary>
     public void ResetContainer(){
         SetEmptyDiceNumber(0);
         currentHoldingDice = null;
         ShowContainer();
+        playPageObject.checkQuestions();
     }
 
     public void ShowContainer(){
