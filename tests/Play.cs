@@ -10,10 +10,12 @@ using Xunit;
 
 static class Play
 {
-    /// <summary>A fresh install: no saved progress, the splash over, the main page showing.</summary>
+    /// <summary>A fresh install: no saved progress, the splash over, the main page showing. The dice
+    /// are dealt from a fixed seed, so every run of a test sees the same deals.</summary>
     public static string FromMainPage()
     {
         PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(20261213);
         Game.Boot();
         return Do("wait 4.2");
     }

@@ -100,6 +100,8 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
+        public static void InitState(int seed) => generator = new System.Random(seed);
+
         /// <summary>An int from min up to max, max left out.</summary>
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
     }
