@@ -3,6 +3,7 @@
 // each script's public fields and button handlers). Sprites and sounds are blank placeholders.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using static Host.Build;
 
@@ -170,19 +171,10 @@ namespace Host
             page.text_StartingText.text = "READY?";
             page.tweenScale_startingText = Tween<TweenScale>(ready.gameObject, 0.3f);
 
-            GameObject pausePanel = Img("PausePanel", null, 0f, 0f, "pausePanel").gameObject;
-            page.pauseTweenScale = Shrunk(pausePanel);
-            Btn("Resume", pausePanel.transform, 0f, 100f, page.unpause);
-            Btn("Restart", pausePanel.transform, 0f, 0f, page.confirmRestart);
-            Btn("Home", pausePanel.transform, 0f, -100f, page.confirmBackToSelection);
-
-            GameObject notice = Img("NotificationFrame", null, 0f, 0f, "notificationFrame").gameObject;
-            page.notificationFrameTweenScale = Shrunk(notice);
-            page.notificationFrameTitle = Txt("NotificationTitle", notice.transform, 0f, 100f);
-            page.homeFrame = Obj("HomeFrame", notice.transform, 0f, 0f, false);
-            Btn("HomeNo", page.homeFrame.transform, -100f, -100f, page.closeBackToSelection);
-            Btn("HomeYes", page.homeFrame.transform, 100f, -100f, page.backToSelection);
-            page.restartFrame = Obj("RestartFrame", notice.transform, 0f, 0f, false);
+            Transform pausePanel;
+            (pausePanel, page.pauseTweenScale, page.notificationFrameTweenScale, page.notificationFrameTitle, page.homeFrame, page.restartFrame) =
+                PauseAndNotice(page.unpause, page.confirmBackToSelection, page.closeBackToSelection, page.backToSelection);
+            Btn("Restart", pausePanel, 0f, 0f, page.confirmRestart);
             Btn("RestartNo", page.restartFrame.transform, -100f, -100f, page.closeRestart);
             Btn("RestartYes", page.restartFrame.transform, 100f, -100f, page.restartQuestion);
 
@@ -269,18 +261,27 @@ namespace Host
             page.tutorialFrameTitle = Txt("TutorialTitle", tutorialFrame.transform, 0f, 50f);
             page.tutorialContinueButton = Btn("Continue", tutorialFrame.transform, 0f, -50f, page.tutorialContinue);
 
+            (_, page.pauseTweenScale, page.notificationFrameTweenScale, page.notificationFrameTitle, page.homeFrame, page.restartFrame) =
+                PauseAndNotice(page.unpause, page.confirmBackToSelection, page.closeBackToSelection, page.backToSelection);
+        }
+
+        /// <summary>Both game pages' pause panel (Resume, Home) and the notification frame that asks
+        /// before going home or restarting, each shrunk until its tween plays.</summary>
+        static (Transform, TweenScale, TweenScale, Text, GameObject, GameObject) PauseAndNotice(
+            UnityAction resume, UnityAction home, UnityAction homeNo, UnityAction homeYes)
+        {
             GameObject pausePanel = Img("PausePanel", null, 0f, 0f, "pausePanel").gameObject;
-            page.pauseTweenScale = Shrunk(pausePanel);
-            Btn("Resume", pausePanel.transform, 0f, 100f, page.unpause);
-            Btn("Home", pausePanel.transform, 0f, -100f, page.confirmBackToSelection);
+            TweenScale pause = Shrunk(pausePanel);
+            Btn("Resume", pausePanel.transform, 0f, 100f, resume);
+            Btn("Home", pausePanel.transform, 0f, -100f, home);
 
             GameObject notice = Img("NotificationFrame", null, 0f, 0f, "notificationFrame").gameObject;
-            page.notificationFrameTweenScale = Shrunk(notice);
-            page.notificationFrameTitle = Txt("NotificationTitle", notice.transform, 0f, 100f);
-            page.homeFrame = Obj("HomeFrame", notice.transform, 0f, 0f, false);
-            Btn("HomeNo", page.homeFrame.transform, -100f, -100f, page.closeBackToSelection);
-            Btn("HomeYes", page.homeFrame.transform, 100f, -100f, page.backToSelection);
-            page.restartFrame = Obj("RestartFrame", notice.transform, 0f, 0f, false);
+            TweenScale noticeTween = Shrunk(notice);
+            Text title = Txt("NotificationTitle", notice.transform, 0f, 100f);
+            GameObject homeFrame = Obj("HomeFrame", notice.transform, 0f, 0f, false);
+            Btn("HomeNo", homeFrame.transform, -100f, -100f, homeNo);
+            Btn("HomeYes", homeFrame.transform, 100f, -100f, homeYes);
+            return (pausePanel.transform, pause, noticeTween, title, homeFrame, Obj("RestartFrame", notice.transform, 0f, 0f, false));
         }
 
         static BoxCollider2D Collider(Component component) => component.GetComponent<BoxCollider2D>();
