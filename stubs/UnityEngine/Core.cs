@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -152,7 +151,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
         public Transform root => parentTransform is null ? this : parentTransform.root;
-        public int childCount => children.Count;
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -162,8 +160,6 @@ namespace UnityEngine
             (parentTransform?.children ?? Engine.roots).Add(this);
             if (worldPositionStays) position = world;
         }
-
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>A direct child by name, active or not.</summary>
         public Transform Find(string n) => children.FirstOrDefault(c => c.gameObject.name == n);

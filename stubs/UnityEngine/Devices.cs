@@ -75,11 +75,10 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = new Vector2(1f, 1f);
-        public Vector2 offset { get; set; }
 
         internal bool Overlaps(BoxCollider2D other)
         {
-            Vector3 a = transform.position + offset, b = other.transform.position + other.offset;
+            Vector3 a = transform.position, b = other.transform.position;
             return Math.Abs(a.x - b.x) * 2 < size.x + other.size.x && Math.Abs(a.y - b.y) * 2 < size.y + other.size.y;
         }
     }

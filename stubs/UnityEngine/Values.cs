@@ -24,7 +24,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0f) { }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
         // Equal when closer than 1e-5, as the engine compares vectors.
         public static bool operator ==(Vector3 a, Vector3 b)
         {
@@ -87,7 +85,6 @@ namespace UnityEngine
         public const float FrameStep = 1f / 60f;
 
         public static float deltaTime => FrameStep;
-        public static float time => (float)Engine.Now;
     }
 
     public static class Input
