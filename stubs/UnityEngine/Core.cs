@@ -97,6 +97,14 @@ namespace UnityEngine
         public new string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
+
+        /// <summary>A copy with the same field values, not yet awake, started or attached.</summary>
+        internal Component Copy()
+        {
+            Component copy = (Component)MemberwiseClone();
+            copy.awoken = copy.started = copy.destroyed = false;
+            return copy;
+        }
     }
 
     public class Behaviour : Component
