@@ -1424,10 +1424,15 @@ public class Script_PlayPage : MonoBehaviour
         time = startingTime;
         timerSoundPlayed = false;
         setTimer(time);
-        // A restart always begins again from stage 1, level 1, whatever was unlocked.
+        // A restart always begins again from stage 1, level 1, whatever was unlocked, with the
+        // two-operator layout that Start sets up.
         cummulativeLevel = 1;
         currentLevel = 1;
         text_Level.text = "LEVEL " + cummulativeLevel;
+        operator1.transform.position = operator2StartingPosition;
+        operator2.transform.position = operator3StartingPosition;
+        operator3.SetActive(false);
+        operator4.SetActive(false);
 
         currentCharacter = 1;
         text_Character.text = getCharacterName(currentCharacter);

@@ -346,9 +346,9 @@ public class PlayPageTests
     {
         Play.FromMainPage();
         Begin();
-        Cheat();
+        Cheat(10);
         string screen = Play.Do("wait 50");
-        Assert.Equal("Level \"LEVEL 2\"", Play.Line(screen, "Level"));
+        Assert.Equal("Level \"LEVEL 11\"", Play.Line(screen, "Level"));
         Assert.NotNull(Play.Line(screen, "ResultPanel"));
 
         screen = Play.Do("tap PlayAgain", "wait 0.4");
@@ -363,6 +363,10 @@ public class PlayPageTests
         Assert.True(Page.gameStarted);
         Assert.All(Dice(screen), d => Assert.InRange(d, 1, 3));
         Assert.Equal("TimerBar [timerBar] fill 0.98 yellow", Play.Line(screen, "TimerBar"));
+        // Level 11 had brought all four tray operators out; stage 1 offers plus and minus alone again.
+        Assert.Null(Play.Line(screen, "OperatorMultiply"));
+        Assert.Null(Play.Line(screen, "OperatorDivide"));
+        Assert.Equal(new[] { -60f, 60f }, new[] { At("OperatorPlus").x, At("OperatorMinus").x });
     }
 
     [Fact]
