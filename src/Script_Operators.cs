@@ -50,6 +50,9 @@ public class Script_Operators : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             // The copy is removed at drag end whether or not a slot accepted it.
             tempOperatorIcon.GetComponent<Script_TempOperators>().destroySelf();
             playPageObject.audioSource.PlayOneShot(playPageObject.putdownSound, 1.5f);
+        }else if(tempOperatorIcon != null){
+            // The game ended during the drag: the copy goes without offering its operator.
+            Destroy(tempOperatorIcon);
         }
     }
 }

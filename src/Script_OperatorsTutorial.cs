@@ -52,13 +52,13 @@ public class Script_OperatorsTutorial : MonoBehaviour, IBeginDragHandler, IDragH
     }//OnBeginDrag
     public void OnDrag(PointerEventData eventdata) {
         
-        // In the play scene movement waits for the game to start; in other scenes the copy always
-        // follows the pointer.
+        // In the play scene movement waits for the game to start; in other scenes the copy follows
+        // the pointer whenever OnBeginDrag made one.
         if (SceneManager.GetActiveScene().name == "Scene_PlayPage") {
             if (tutorialPageObject.gameStarted) {
                 tempOperatorIcon.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,  Input.mousePosition.y, 10f));
             }
-        } else {
+        } else if (tempOperatorIcon != null) {
             tempOperatorIcon.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,  Input.mousePosition.y, 10f));
         }
         
@@ -69,6 +69,9 @@ public class Script_OperatorsTutorial : MonoBehaviour, IBeginDragHandler, IDragH
             // leaves at most one copy behind.
             tempOperatorIcon.GetComponent<Script_TempOperatorsTutorial>().destroySelf();
             tutorialPageObject.audioSource.PlayOneShot(tutorialPageObject.putdownSound, 1.5f);
+        } else if (tempOperatorIcon != null) {
+            // The game stopped during the drag: the copy goes without offering its operator.
+            Destroy(tempOperatorIcon);
         }
     }//OnEndDrag
 
