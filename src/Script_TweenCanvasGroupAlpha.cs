@@ -16,10 +16,10 @@ public class Script_TweenCanvasGroupAlpha : MonoBehaviour
 
     void Start() {
         canvasGroup.alpha = 0f;
-        StartCoroutine("FadeOut");
+        StartCoroutine("FadeIn");
     }
 
-    IEnumerator FadeOut() {
+    IEnumerator FadeIn() {
 
         float time = 0.2f;
         
@@ -30,6 +30,6 @@ public class Script_TweenCanvasGroupAlpha : MonoBehaviour
             yield return null;
         }
 
-    }//FadeOut
+    }//FadeIn
 
 }//Script_TweenCanvasGroupAlpha
