@@ -27,7 +27,7 @@ public class Script_EmptyDiceTutorial : MonoBehaviour
             if (currentHoldingDice == null) {
 
                 // The first die placed at each of these steps hides both hints, disables that
-                // die's image and moves the tutorial on.
+                // die's dragging and moves the tutorial on.
                 if (tutorialPageObject.tutorialSequence == 7) {
                     tutorialPageObject.pointer5.SetActive(false);
                     tutorialPageObject.pointer6.SetActive(false);
@@ -65,8 +65,8 @@ public class Script_EmptyDiceTutorial : MonoBehaviour
     }//CheckIfDiceDropped
 
     public void SwapDice(int diceNumber) {
-        Script_DiceTutorial tempDice1 = currentHoldingDice.GetComponent<Script_DiceTutorial>();
-        Script_DiceTutorial tempDice2 = dice.GetComponent<Script_DiceTutorial>();
+        Script_DiceTutorial selfHoldingDice = currentHoldingDice.GetComponent<Script_DiceTutorial>();
+        Script_DiceTutorial otherDice = dice.GetComponent<Script_DiceTutorial>();
         
         // The held die first moves to the incoming die's last position; the branches below may
         // replace that.
@@ -74,24 +74,24 @@ public class Script_EmptyDiceTutorial : MonoBehaviour
         
         // An incoming die that came from its home spot sends the held die home; one that came from
         // another slot has its old slot take the held die.
-        if (tempDice2.selfCurrentPosition == tempDice2.selfStartingPosition) {
+        if (otherDice.selfCurrentPosition == otherDice.selfStartingPosition) {
             
-            //move dice 1 back to its own starting position
-            currentHoldingDice.transform.position = tempDice1.selfStartingPosition;
-            currentHoldingDice.GetComponent<Script_DiceTutorial>().selfCurrentPosition = tempDice1.selfStartingPosition;
+            //move the held dice back to its own starting position
+            currentHoldingDice.transform.position = selfHoldingDice.selfStartingPosition;
+            currentHoldingDice.GetComponent<Script_DiceTutorial>().selfCurrentPosition = selfHoldingDice.selfStartingPosition;
             currentHoldingDice.GetComponent<Script_DiceTutorial>().currentContainer = null;
             currentHoldingDice.GetComponent<Script_DiceTutorial>().isDroppedInContainer = false;
 
         } else {
             
-            //move dice 1 to dice 2's container
-            tempDice2.currentContainer.GetComponent<Script_EmptyDiceTutorial>().SetEmptyDiceNumber(tempDice1.diceNumber);
-            tempDice2.currentContainer.GetComponent<Script_EmptyDiceTutorial>().SetHoldingDice(currentHoldingDice);
-            tempDice2.currentContainer.GetComponent<Script_EmptyDiceTutorial>().selfImage.color = Color.white;
-            tempDice2.currentContainer.GetComponent<Script_EmptyDiceTutorial>().HideContainer();
+            //move the held dice to the other dice's container
+            otherDice.currentContainer.GetComponent<Script_EmptyDiceTutorial>().SetEmptyDiceNumber(selfHoldingDice.diceNumber);
+            otherDice.currentContainer.GetComponent<Script_EmptyDiceTutorial>().SetHoldingDice(currentHoldingDice);
+            otherDice.currentContainer.GetComponent<Script_EmptyDiceTutorial>().selfImage.color = Color.white;
+            otherDice.currentContainer.GetComponent<Script_EmptyDiceTutorial>().HideContainer();
         }
 
-        //move dice 2 to this container
+        //move the other dice to this container
         SetEmptyDiceNumber(diceNumber);
         SetHoldingDice(dice);
 
@@ -130,16 +130,16 @@ public class Script_EmptyDiceTutorial : MonoBehaviour
         } else if (gameObject.name.Contains("5")) {
             tutorialPageObject.emptyDice5Number = num;
         }
-    }//SetEmptyDiceNumberr
+    }//SetEmptyDiceNumber
 
     //the empty container will call the dice to set its current position and go to this container
     void SetHoldingDice(GameObject dice) {
         currentHoldingDice = dice;
-        Script_DiceTutorial tempDice = currentHoldingDice.GetComponent<Script_DiceTutorial>();
-        tempDice.selfCurrentPosition = transform.position;
+        Script_DiceTutorial diceScript = currentHoldingDice.GetComponent<Script_DiceTutorial>();
+        diceScript.selfCurrentPosition = transform.position;
         currentHoldingDice.transform.position = transform.position;
-        tempDice.currentContainer = this.gameObject;
-        tempDice.isDroppedInContainer = true;
+        diceScript.currentContainer = this.gameObject;
+        diceScript.isDroppedInContainer = true;
     }//SetHoldingDice
 
     public void ResetContainer() {
