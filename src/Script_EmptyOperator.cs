@@ -19,16 +19,16 @@ public class Script_EmptyOperator : MonoBehaviour
     /// Anything other than "+", "-" or "*" shows the divide sprite, but the raw string is still
     /// stored.
     /// </summary>
-    public void SetOperator(string name){
+    public void SetOperator(string operatorValue){
         // Without an overlapping operator the drop is ignored.
         if(draggedOperator != null){
             Sprite operatorSprite = null;
 
-            if(name == "+"){
+            if(operatorValue == "+"){
                 operatorSprite = playPageObject.spritePlus;
-            }else if(name == "-"){
+            }else if(operatorValue == "-"){
                 operatorSprite = playPageObject.spriteMinus;
-            }else if(name == "*"){
+            }else if(operatorValue == "*"){
                 operatorSprite = playPageObject.spriteMultiply;
             }else{
                 operatorSprite = playPageObject.spriteDivide;
@@ -36,7 +36,7 @@ public class Script_EmptyOperator : MonoBehaviour
             
             selfImage.sprite = operatorSprite;
             selfImage.color = Color.white;
-            setEmptyOperatorOperation(name);
+            setEmptyOperatorOperation(operatorValue);
             playPageObject.startParticle.transform.position = new Vector3(transform.position.x, transform.position.y, -1f);
             playPageObject.star.Simulate(0f,false,true);
             playPageObject.star.Play();

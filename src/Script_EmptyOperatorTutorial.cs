@@ -21,7 +21,7 @@ public class Script_EmptyOperatorTutorial : MonoBehaviour
         
     }
 
-    public void SetOperator(string name) {
+    public void SetOperator(string operatorValue) {
         // draggedOperator is set only while an operator overlaps this slot, so every slot is
         // called but only the covered one takes the value.
         if (draggedOperator != null) {
@@ -51,11 +51,11 @@ public class Script_EmptyOperatorTutorial : MonoBehaviour
             }
 
             Sprite spriteToSet = null;
-            if (name == "+") {
+            if (operatorValue == "+") {
                 spriteToSet = tutorialPageObject.spritePlus;
-            } else if (name == "-") {
+            } else if (operatorValue == "-") {
                 spriteToSet = tutorialPageObject.spriteMinus;
-            } else if (name == "*") {
+            } else if (operatorValue == "*") {
                 spriteToSet = tutorialPageObject.spriteMultiply;
             } else {
                 spriteToSet = tutorialPageObject.spriteDivide;
@@ -64,7 +64,7 @@ public class Script_EmptyOperatorTutorial : MonoBehaviour
             selfImage.sprite = spriteToSet;
             selfImage.color = Color.white;
 
-            setEmptyOperatorOperation(name);
+            setEmptyOperatorOperation(operatorValue);
 
             tutorialPageObject.startParticle.transform.position = new Vector3(transform.position.x, transform.position.y, -1f);
             tutorialPageObject.star.Simulate(0f, false, true);
