@@ -96,9 +96,8 @@ public class Script_Dice : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
                 currentContainer.GetComponent<Script_EmptyDice>().ResetContainer();
             }
 
-            RectTransform rectTransform = GetComponent<RectTransform>();
             // Being the last sibling draws the dragged dice above the others.
-            rectTransform.SetAsLastSibling();
+            GetComponent<RectTransform>().SetAsLastSibling();
         }
     }
 

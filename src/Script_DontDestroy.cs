@@ -7,6 +7,6 @@ public class Script_DontDestroy : MonoBehaviour
 {
     private void Awake()
     {
-        DontDestroyOnLoad (this.transform.gameObject);
+        DontDestroyOnLoad (gameObject);
     }
 }

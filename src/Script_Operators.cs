@@ -28,8 +28,7 @@ public class Script_Operators : MonoBehaviour, IBeginDragHandler, IDragHandler, 
             tempOperatorIcon.AddComponent<Script_TempOperators>();
             tempOperatorIcon.transform.SetAsLastSibling();
 
-            Image tempImage = tempOperatorIcon.GetComponent<Image>();
-            tempImage.sprite = currentOperatorSprite;
+            tempOperatorIcon.GetComponent<Image>().sprite = currentOperatorSprite;
             playPageObject.audioSource.PlayOneShot(playPageObject.pickupSound);
         }
     }

@@ -43,8 +43,7 @@ public class Script_OperatorsTutorial : MonoBehaviour, IBeginDragHandler, IDragH
             Destroy(tempOperatorIcon.GetComponent<Script_OperatorsTutorial>());
             tempOperatorIcon.AddComponent<Script_TempOperatorsTutorial>();
             tempOperatorIcon.transform.SetAsLastSibling();
-            Image tempImage = tempOperatorIcon.GetComponent<Image>();
-            tempImage.sprite = currentOperatorSprite;
+            tempOperatorIcon.GetComponent<Image>().sprite = currentOperatorSprite;
             
             tutorialPageObject.audioSource.PlayOneShot(tutorialPageObject.pickupSound);
         }

@@ -719,8 +719,7 @@ public class Script_PlayPage : MonoBehaviour
     {
         // The fill shows the fraction of time left. For example, 25 seconds of 50 gives a fill of
         // 0.5. startingTime must not be 0.
-        float currentTime = (float)timeLeft / (float)startingTime;
-        timerBar.fillAmount = currentTime;
+        timerBar.fillAmount = (float)timeLeft / startingTime;
     }
 
     //check the timer's current status

@@ -634,11 +634,8 @@ public class Script_Tutorial : MonoBehaviour {
 
     void setTimer(int timeLeft)
     {
-        float currentTime = timeLeft;
-        float startTime = startingTime;
         // Fill is the share of time left, e.g. 10 of 50 gives 0.2.
-        float currentPercentage = currentTime / startTime;
-        timerBar.fillAmount = currentPercentage;
+        timerBar.fillAmount = (float)timeLeft / startingTime;
     }
 
     /// <summary>
