@@ -142,10 +142,10 @@ public class Script_PlayPage : MonoBehaviour
 
     public Button watchAdButton;
 
-    // # Characters
+    //Characters
     public Script_Character characterImage;
 
-    // # Start is called before the first frame update
+    // Start is called before the first frame update
     void Start()
     {
         timerBar.color = new Color(255 / 255f, 206 / 255f, 0 / 255f, 255 / 255f);
